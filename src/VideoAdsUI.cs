@@ -1,0 +1,39 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+
+public class VideoAdsUI : MonoBehaviour
+{
+    public float Countdown;
+    float _countdown;
+
+    public Image Progress;
+
+    void OnEnable() {
+        _countdown = Countdown;
+        UpdateProgress();
+    }
+    void Update () {
+        _countdown -= Time.deltaTime;
+        UpdateProgress();
+        if (_countdown <= 0) {
+            ShowVideo ();
+        }
+    }
+
+    public void ShowVideo() {
+        // Deactivating first stops Update, so the countdown path revives only once.
+        gameObject.SetActive (false);
+        MainCanvas.Main.lostScript.Revive ();
+        
+    }
+    void UpdateProgress() {
+        // Clamped because the last frame overshoots below zero; e.g. 2.5 left of 5 fills 0.5.
+        var progress = Mathf.Clamp01 (_countdown / Countdown);
+        Progress.fillAmount = progress;
+    }
+    public void Reject() {
+        gameObject.SetActive (false);
+        MainCanvas.Main.lostScript.PrepareGameOver ();
+    }
+}
