@@ -49,10 +49,12 @@ public class PromoServer
 	private string Answer(string folder, string form)
 	{
 		var answer = JsonNode.Parse(File.ReadAllText(Path.Combine(folder, "catalogue.json")));
-		foreach (var game in (answer["ads"] as JsonArray ?? new JsonArray()).ToArray())
+		var games = answer["ads"] as JsonArray ?? new JsonArray();
+		var appid = HttpUtility.ParseQueryString(form)["appid"];
+		foreach (var game in games.ToArray())
 		{
-			if ((string)game["appid"] == HttpUtility.ParseQueryString(form)["appid"])
-				game.Parent.AsArray().Remove(game);
+			if ((string)game["appid"] == appid)
+				games.Remove(game);
 			else
 				game["image"] = Url + game["image"];
 		}
