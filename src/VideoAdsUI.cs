@@ -17,12 +17,12 @@ public class VideoAdsUI : MonoBehaviour
         _countdown -= Time.deltaTime;
         UpdateProgress();
         if (_countdown <= 0) {
-            ShowVideo ();
+            Reject ();
         }
     }
 
     public void ShowVideo() {
-        // Deactivating first stops Update, so the countdown path revives only once.
+        // Deactivating first stops Update, so the countdown can't also reject.
         gameObject.SetActive (false);
         MainCanvas.Main.lostScript.Revive ();
         

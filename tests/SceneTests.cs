@@ -89,12 +89,13 @@ public class SceneTests
 	public void CountdownRevivesWhenTheVideoIsWatched()
 	{
 		Assert.Contains("countdown 0.60 | lost up", Run("wait 2"));
-		Assert.Contains("rewarded ad on screen", Run("wait 4"));
+		Assert.Contains("rewarded ad on screen", Run("video"));
 		Assert.Contains("countdown closed | lost closed | game over hidden", Run("watch"));
 	}
 
 	[Theory]
 	[InlineData("reject")]
+	[InlineData("wait 6")]
 	[InlineData("video", "skip")]
 	[InlineData("noads", "video")]
 	public void CountdownEndsInGameOverWithoutAWatchedVideo(params string[] commands)
