@@ -87,9 +87,13 @@ public class AdsIAPSettings : MonoBehaviour
 			Advertising.ShowRewardedAd();
 			AFWrapper.TrackEvent("show_rewarded", "1");
 		}
+		else
+		{
+			fail?.Invoke();
+			return;
+		}
 		
-		// The callbacks are stored even when no ad was ready, so they replace earlier ones, and
-		// only this pair runs on the next complete or skip event.
+		// The callbacks replace earlier ones, so only this pair runs on the next complete or skip event.
 		_rewardedFinished = success;
 		_rewardedSkipped = fail;
 			

@@ -8,10 +8,7 @@ public class LostScript : MonoBehaviour
 	public void Revive()
 	{
 		// Only a video watched to its end lets play go on.
-		if (AdsIAPSettings.Instance.IsRewardedAdReady())
-			AdsIAPSettings.Instance.ShowRewardedAd(() => gameObject.SetActive(false), PrepareGameOver);
-		else
-			PrepareGameOver();
+		AdsIAPSettings.Instance.ShowRewardedAd(() => gameObject.SetActive(false), PrepareGameOver);
 	}
 
 	public void PrepareGameOver()

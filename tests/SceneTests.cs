@@ -56,7 +56,7 @@ public class SceneTests
 	[Fact]
 	public void AdsShowNothingNotReadyAndDisabledGetNoEvents()
 	{
-		Assert.Equal("", Events("noads", "rewarded", "interstitial", "watch", "skip"));
+		Assert.Equal("fail ran,", Events("noads", "rewarded", "interstitial", "watch", "skip"));
 		Advertising.HasAds = true;
 		_scene.Run("rewarded");
 		_scene.Ads.gameObject.SetActive(false);
