@@ -36,14 +36,14 @@ public class AdsIAPSettings : MonoBehaviour
 		// events.
 		Advertising.InterstitialAdCompleted += InterstitialAdCompleteHandler;
 		Advertising.RewardedAdCompleted += RewardedAdCompletedHandler;
-		Advertising.RewardedAdSkipped += RewardedAdSkipperHandler;
+		Advertising.RewardedAdSkipped += RewardedAdSkippedHandler;
     }
 
     private void OnDisable()
     {
         Advertising.InterstitialAdCompleted -= InterstitialAdCompleteHandler;
         Advertising.RewardedAdCompleted -= RewardedAdCompletedHandler;
-        Advertising.RewardedAdSkipped -= RewardedAdSkipperHandler;
+        Advertising.RewardedAdSkipped -= RewardedAdSkippedHandler;
 
 	}
 
@@ -66,7 +66,7 @@ public class AdsIAPSettings : MonoBehaviour
 		_rewardedFinished?.Invoke();
 	}
 
-	private void RewardedAdSkipperHandler(RewardedAdNetwork network, AdLocation location)
+	private void RewardedAdSkippedHandler(RewardedAdNetwork network, AdLocation location)
 	{
 		_rewardedSkipped?.Invoke();
 	}
