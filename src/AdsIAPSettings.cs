@@ -49,8 +49,7 @@ public class AdsIAPSettings : MonoBehaviour
 
     private void LoadInterstitial()
     {
-		var check = Advertising.IsInterstitialAdReady();
-		if (check)
+		if (Advertising.IsInterstitialAdReady())
 		{
 			Advertising.ShowInterstitialAd();
 		}
@@ -73,8 +72,7 @@ public class AdsIAPSettings : MonoBehaviour
 
 	private void LoadRewardedAd()
 	{
-		var check = Advertising.IsRewardedAdReady();
-		if (check)
+		if (Advertising.IsRewardedAdReady())
 		{
 			Advertising.ShowRewardedAd();
 		}

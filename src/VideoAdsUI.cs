@@ -29,8 +29,7 @@ public class VideoAdsUI : MonoBehaviour
     }
     void UpdateProgress() {
         // Clamped because the last frame overshoots below zero; e.g. 2.5 left of 5 fills 0.5.
-        var progress = Mathf.Clamp01 (_countdown / Countdown);
-        Progress.fillAmount = progress;
+        Progress.fillAmount = Mathf.Clamp01 (_countdown / Countdown);
     }
     public void Reject() {
         gameObject.SetActive (false);
