@@ -117,7 +117,7 @@ public class MoreGame: MonoBehaviour
 			skipUrlArr = new string[((List<object>)dict["ads"]).Count];
 			// "time" must be a string of seconds; for example, "5" shows a new banner about every
 			// 5 seconds.
-			intervalTime = float.Parse(((string)dict["time"]).ToString());
+			intervalTime = float.Parse((string)dict["time"]);
 			// Starting past the interval makes the first banner appear on the next Update instead
 			// of after a full interval.
 			curTime = intervalTime + 1;
